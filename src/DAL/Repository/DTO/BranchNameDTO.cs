@@ -1,7 +1,7 @@
 namespace Sellerix.Storage.DAL.Repository.DTO
 {
     /// <summary>
-    /// Нужен для прокидывания всех имен bransh и их ID
+    /// Нужен для прокидывания всех имен branch и их ID
     /// </summary>
     public sealed class BranchNameDTO
     {
